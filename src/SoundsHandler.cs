@@ -94,7 +94,7 @@ public class SoundsHandler : MonoBehaviour
 			PlayLevelComplete ();
 			break;
 
-		case eEffectSoundSource.Drone:
+		case eEffectSoundSource.DroneBlast:
 			PlayBlast ();
 			break;
 		}

@@ -1,0 +1,7 @@
+public enum eADS_STATE
+{
+	GamePlay,
+	LevelComplete,
+	LevelFailed,
+	Menu,
+}

@@ -1,0 +1,7 @@
+public enum eEffectSoundSource
+{
+	Button,
+	LevelFail,
+	LevelComplete,
+	DroneBlast,
+}

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// The game shares static state (StaticVariables, PlayerPrefs, singletons): one test at a time.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game afresh through the host, as a new player would, and captures what it prints.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter output = new StringWriter ();
+	protected readonly GameHost host;
+
+	protected GameTest ()
+	{
+		Console.SetOut (output);
+		typeof (StaticVariables).TypeInitializer.Invoke (null, null);
+		host = new GameHost ();
+	}
+
+	/// <summary>Runs the lines, one a line, and returns what they printed.</summary>
+	protected string Run (string lines)
+	{
+		int start = output.GetStringBuilder ().Length;
+		foreach (string line in lines.Split ('/', '\n'))
+			host.Run (line);
+		return output.ToString ().Substring (start);
+	}
+
+	protected static T Find<T> (string name = null) where T : Component
+	{
+		return Object.FindObjectsOfType<T> ().FirstOrDefault (c => name == null || c.name == name);
+	}
+
+	protected static GameObject Active (string name)
+	{
+		return GameObject.Find (name);
+	}
+
+	public void Dispose ()
+	{
+		Console.SetOut (console);
+	}
+}
