@@ -403,6 +403,7 @@ public class MenuHandler : MonoBehaviour {
 			}
 			else if(_btnName == "Rate2") {
 				StartCoroutine (CloseRate2Page (0.1f));
+				StaticVariables.mGameState	=	eGAMESTATE.Menu;
 				ExternalInterfaceHandler.Instance.OnExternalCallFromGame (eBUTTON_CALL_STATE.Rate, null);
 				// Checks again a second later so the rate button hides once
 				// AdsManager.Instance.IsRated turns true after the rate call.
