@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -13,6 +15,9 @@ using Object = UnityEngine.Object;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
+	// The game's static values as a fresh start has them, taken before any test runs.
+	static readonly Dictionary<FieldInfo, object> initial = typeof (StaticVariables).GetFields (BindingFlags.Static | BindingFlags.Public)
+		.ToDictionary (f => f, f => Copy (f.GetValue (null)));
 	readonly TextWriter console = Console.Out;
 	readonly StringWriter output = new StringWriter ();
 	protected readonly GameHost host;
@@ -20,8 +25,14 @@ public abstract class GameTest : IDisposable
 	protected GameTest ()
 	{
 		Console.SetOut (output);
-		typeof (StaticVariables).TypeInitializer.Invoke (null, null);
+		foreach (KeyValuePair<FieldInfo, object> field in initial)
+			field.Key.SetValue (null, Copy (field.Value));
 		host = new GameHost ();
+	}
+
+	static object Copy (object value)
+	{
+		return value is List<int> ? new List<int> ((List<int>)value) : value;
 	}
 
 	/// <summary>Runs the lines, one a line, and returns what they printed.</summary>
