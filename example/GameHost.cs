@@ -89,7 +89,7 @@ public class GameHost
 			return null;
 		case "break":
 			Joint joint = Object.FindObjectsOfType<JointBrokenScript> ().Select (j => j.GetComponent<Joint> ()).FirstOrDefault (j => j)
-				?? Object.FindObjectsOfType<JointBreak> ().Select (j => j.GetComponent<Joint> ()).FirstOrDefault (j => j);
+				?? Object.FindObjectsOfType<JointBreak> ().Select (j => j.GetComponent<Joint> ()).FirstOrDefault (j => j && j.breakForce < Mathf.Infinity);
 			if (!joint)
 				return "no joint to break";
 			joint.SendMessage ("OnJointBreak", joint.breakForce);

@@ -632,9 +632,9 @@ public class BridgeCreation : MonoBehaviour {
     public void SelectAllBones()
     {
         GameObject[] Bones = new GameObject[6 * NumberOfRopes * 7];
-        // childCount - 1 leaves out the last child. Each bone lands at k + 7 * (j + i *
-        // NumberOfRopes).
-        for (int i = 0; i < transform.childCount - 1; i++)
+        // Only the six rope holders h0 to h3, v0 and v1 (children 0 to 5) hold bone chains; the
+        // boards and logs after them do not. Each bone lands at k + 7 * (j + i * NumberOfRopes).
+        for (int i = 0; i < 6; i++)
         {
 
             int NumberToUse = 0;

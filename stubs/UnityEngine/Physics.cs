@@ -101,10 +101,8 @@ namespace UnityEngine
 				foreach (string line in file == null ? new string[0] : File.ReadAllLines (file)) {
 					if (line.Trim () == "layers:")
 						inLayers = true;
-					else if (inLayers && line.TrimStart ().StartsWith ("- "))
-						layers.Add (line.Trim ().Substring (2).Trim ());
 					else if (inLayers && line.TrimStart ().StartsWith ("-"))
-						layers.Add ("");
+						layers.Add (line.Trim ().TrimStart ('-').Trim ());
 					else
 						inLayers = false;
 				}
