@@ -119,18 +119,18 @@ public class GameHost
 	static void Bridge (float distance, bool half, bool breakable)
 	{
 		EngineHost.SetPlaying (false);
-		GameObject rope = Prefab ("Rope"), bone = Scenes.Obj ("Armature", rope.transform);
+		GameObject rope = Scenes.Prefab ("Rope"), bone = Scenes.Obj ("Armature", rope.transform);
 		for (int i = 0; i < 7; i++)
 			bone = Scenes.Obj ("Bone" + i, bone.transform);
-		GameObject board = Prefab ("Board");
+		GameObject board = Scenes.Prefab ("Board");
 		board.AddComponent<Rigidbody> ();
 		BridgeCreation bridge = Scenes.Obj ("Bridge").AddComponent<BridgeCreation> ();
 		bridge.Rope = rope;
 		bridge.Board = board;
-		bridge.Log = Prefab ("Log");
-		bridge.Knot = Prefab ("Knot");
-		bridge.Knot_flat = Prefab ("KnotFlat");
-		bridge.ParticleEffect = Prefab ("RopeParticle");
+		bridge.Log = Scenes.Prefab ("Log");
+		bridge.Knot = Scenes.Prefab ("Knot");
+		bridge.Knot_flat = Scenes.Prefab ("KnotFlat");
+		bridge.ParticleEffect = Scenes.Prefab ("RopeParticle");
 		bridge.SecondRigidbody = Scenes.Obj ("SecondBody").AddComponent<Rigidbody> ();
 		bridge.FirstRigidbody = Scenes.Obj ("FirstBody").AddComponent<Rigidbody> ();
 		bridge.FirstRigidbody.transform.position = new Vector3 (0, 0, distance);
@@ -148,13 +148,6 @@ public class GameHost
 			EngineHost.SetPlaying (true);
 		}
 		EngineHost.Wait (EngineHost.FrameTime);
-	}
-
-	static GameObject Prefab (string name)
-	{
-		GameObject go = Scenes.Obj (name);
-		EngineHost.MakePrefab (go);
-		return go;
 	}
 
 	/// <summary>The screen: a state line, then the active objects as an indented tree.</summary>

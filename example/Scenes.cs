@@ -60,7 +60,7 @@ public static class Scenes
 		return Fill (c, null, "txt_Title", "Title", "obj_CenterFade");
 	}
 
-	static GameObject Prefab (string name)
+	public static GameObject Prefab (string name)
 	{
 		GameObject go = Obj (name);
 		EngineHost.MakePrefab (go);

@@ -13,11 +13,6 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 		}
-
-		public override string ToString ()
-		{
-			return string.Format ("({0:F2}, {1:F2})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -60,11 +55,6 @@ namespace UnityEngine
 		public static float Distance (Vector3 a, Vector3 b)
 		{
 			return (a - b).magnitude;
-		}
-
-		public static Vector3 Lerp (Vector3 a, Vector3 b, float t)
-		{
-			return a + (b - a) * t;
 		}
 
 		public override string ToString ()

@@ -88,12 +88,12 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int sleepTimeout;
 	}
 
 	public static class SleepTimeout
 	{
-		public const int NeverSleep = -1, SystemSetting = -2;
+		public const int NeverSleep = -1;
 	}
 
 	public static class Application
@@ -103,7 +103,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		R = 114,
 	}
 

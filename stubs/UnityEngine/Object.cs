@@ -39,17 +39,12 @@ namespace UnityEngine
 
 		public override bool Equals (object o)
 		{
-			return ReferenceEquals (this, o) || (o is Object && (Object)o == this);
+			return ReferenceEquals (this, o);
 		}
 
 		public override int GetHashCode ()
 		{
 			return base.GetHashCode ();
-		}
-
-		public override string ToString ()
-		{
-			return name + " (" + GetType ().Name + ")";
 		}
 
 		public static T Instantiate<T> (T original) where T : Object

@@ -52,7 +52,7 @@ namespace UnityEngine
 
 	public struct JointSpring
 	{
-		public float spring, damper, targetPosition;
+		public float spring;
 	}
 
 	public struct JointLimits
