@@ -15,7 +15,7 @@ public class GameHost
 	{
 		EngineHost.Reset ();
 		Scenes.Register ();
-		SceneManager.LoadScene (Scenes.Names [0]);
+		SceneManager.LoadScene ("MenuScene");
 		EngineHost.EndOfFrame ();
 	}
 

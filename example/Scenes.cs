@@ -8,8 +8,6 @@ using Object = UnityEngine.Object;
 
 public static class Scenes
 {
-	public static readonly string[] Names = { "MenuScene", "LoadingScene", "Theme1", "Theme2", "Theme3" };
-
 	public static void Register ()
 	{
 		EngineHost.AddScene ("MenuScene", BuildMenu);
