@@ -50,9 +50,9 @@ public static class Scenes
 		return c;
 	}
 
-	static T Page<T> (Transform parent, string name, bool active = false) where T : Component
+	static T Page<T> (Transform parent, string name) where T : Component
 	{
-		T c = Obj (name, parent, active).AddComponent<T> ();
+		T c = Obj (name, parent, false).AddComponent<T> ();
 		if (c is MenuPageAnimation)
 			(c as MenuPageAnimation).str_Title = name.Replace ("obj_", "");
 		return Fill (c, null, "txt_Title", "Title", "obj_CenterFade");
