@@ -1,6 +1,7 @@
 // Stand-in for the iTween tweening script (a free asset that no registry serves): a small
 // replacement written from its callers. Each call adds an iTween to its target that, after "delay",
 // moves the value over "time" with the named ease, then removes itself and sends "oncomplete".
+// Every caller moves and turns in local space ("islocal" true), so that is the only space here.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -20,7 +21,7 @@ public class iTween : MonoBehaviour
 	string mKind;
 	Hashtable mArgs;
 	float mStart, mTime;
-	bool mBegun, mLocal;
+	bool mBegun;
 	Vector3 mFrom, mTo;
 	float fFrom, fTo;
 
@@ -46,7 +47,6 @@ public class iTween : MonoBehaviour
 		tween.mArgs = args;
 		tween.mTime = args.ContainsKey ("time") ? Convert.ToSingle (args ["time"]) : 1f;
 		tween.mStart = Time.time + (args.ContainsKey ("delay") ? Convert.ToSingle (args ["delay"]) : 0f);
-		tween.mLocal = args.ContainsKey ("islocal") && (bool)args ["islocal"];
 	}
 
 	void Update ()
@@ -61,16 +61,10 @@ public class iTween : MonoBehaviour
 		float decay = 1 - t;
 		switch (mKind) {
 		case "move":
-			if (mLocal)
-				transform.localPosition = v;
-			else
-				transform.position = v;
+			transform.localPosition = v;
 			break;
 		case "rotate":
-			if (mLocal)
-				transform.localEulerAngles = v;
-			else
-				transform.eulerAngles = v;
+			transform.localEulerAngles = v;
 			break;
 		case "scale":
 			transform.localScale = v;
@@ -101,10 +95,10 @@ public class iTween : MonoBehaviour
 		mBegun = true;
 		switch (mKind) {
 		case "move":
-			mFrom = mLocal ? transform.localPosition : transform.position;
+			mFrom = transform.localPosition;
 			break;
 		case "rotate":
-			mFrom = mLocal ? transform.localEulerAngles : transform.eulerAngles;
+			mFrom = transform.localEulerAngles;
 			break;
 		case "value":
 			fFrom = Convert.ToSingle (mArgs ["from"]);

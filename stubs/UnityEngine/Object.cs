@@ -65,7 +65,7 @@ namespace UnityEngine
 
 		public static void DestroyImmediate (Object obj)
 		{
-			World.DestroyNow (obj, true);
+			World.DestroyNow (obj);
 		}
 
 		public static void DontDestroyOnLoad (Object target)

@@ -94,7 +94,7 @@ namespace UnityEngine
 					}
 		}
 
-		internal static void DestroyNow (Object obj, bool immediate)
+		internal static void DestroyNow (Object obj)
 		{
 			if (!obj || obj is Transform)
 				return;
@@ -177,14 +177,14 @@ namespace UnityEngine
 		{
 			foreach (KeyValuePair<Object, double> d in destroys.ToArray ())
 				if (time + eps >= d.Value && destroys.Remove (d))
-					DestroyNow (d.Key, false);
+					DestroyNow (d.Key);
 			if (pendingScene < 0)
 				return;
 			activeScene = pendingScene;
 			pendingScene = -1;
 			foreach (GameObject root in roots.ToArray ())
 				if (!root.keep)
-					DestroyNow (root, false);
+					DestroyNow (root);
 			loading++;
 			try {
 				builders [activeScene] ();
