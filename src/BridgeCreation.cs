@@ -599,6 +599,7 @@ public class BridgeCreation : MonoBehaviour {
             jointLimits.min = -AngleLimit;
             jointLimits.max = AngleLimit;
             HJ.limits = jointLimits;
+            HJ.useLimits = true;
         }
         else
         {

@@ -22,7 +22,7 @@ public class GameController : MonoBehaviour {
         }
     }
 
-    private void OnDisbale()
+    private void OnDisable()
     {
         if (Instance)
         {
@@ -73,8 +73,8 @@ public class GameController : MonoBehaviour {
     }
 
     /// <summary>
-    /// The resume point is lifted by 1 so the new car spawns above the ground; the AI's waypoint
-    /// index is saved before it is destroyed.
+    /// The resume point is lifted by 1 while the new car spawns, so it lands above the ground, and
+    /// lowered again; the AI's waypoint index is saved before it is destroyed.
     /// </summary>
     void ResumeAfterDelay()
     {
@@ -83,6 +83,7 @@ public class GameController : MonoBehaviour {
         wayPointCount = _aI.GetComponent<RCC_AICarController>().currentWaypoint;
         _resumePt.position = new Vector3(_resumePt.position.x, _resumePt.position.y+1f, _resumePt.position.z);
         SetCarData(_resumePt);
+        _resumePt.position = new Vector3(_resumePt.position.x, _resumePt.position.y-1f, _resumePt.position.z);
         Invoke("SetJointAfterDelay", 0.1f);
         // Destroy takes effect at frame end, so the respawned car and AI exist before the old ones
         // vanish.

@@ -25,7 +25,7 @@ public class LevelManager : MonoBehaviour {
         }
     }
 
-    void OnDisbale()
+    void OnDisable()
     {
         if (Instance)
         {

@@ -677,9 +677,9 @@ public class MenuHandler : MonoBehaviour {
 	{
 		StartCoroutine (obj_FreeCash.GetComponent <MenuPageAnimation> ().ExitAnimation ());
 		yield return new WaitForSeconds (0.1f);
-		// Restores car-select state here, because ShowCharacterSelection runs at the same time and
-		// also writes the state.
-		StaticVariables.mGameState	=	eGAMESTATE.CarSelection;
+		// Leaves the state at None: ShowCharacterSelection runs at the same time, and its entry
+		// animation sets car-select state once it ends.
+		StaticVariables.mGameState	=	eGAMESTATE.None;
 	}
 	
 	IEnumerator ShowStorePage (float delayTime = 0f)

@@ -2,7 +2,8 @@ using UnityEngine;
 
 
 /// <summary>
-/// Persistent audio singleton; Awake replaces Instance every time, so the newest copy wins.
+/// Persistent audio singleton; a later copy, met when its scene loads again, removes itself, so
+/// the first keeps playing.
 /// </summary>
 public class SoundsHandler : MonoBehaviour
 {
@@ -22,6 +23,10 @@ public class SoundsHandler : MonoBehaviour
 	// Use this for initialization
 	void Awake()
 	{
+		if( Instance && Instance != this ) {
+			Destroy (gameObject);
+			return;
+		}
 		Instance = this ;
 		DontDestroyOnLoad(this);
 	}

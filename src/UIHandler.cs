@@ -49,10 +49,7 @@ public class UIHandler : MonoBehaviour
 
 	}
 
-	/// <summary>
-	/// Unity only calls a method named OnDisable, so this method is never invoked by the engine.
-	/// </summary>
-	void OnDisbale()
+	void OnDisable()
 	{
 		if (Instance) {
 			Instance = null;

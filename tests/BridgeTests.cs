@@ -51,6 +51,9 @@ public class BridgeTests : GameTest
 		Assert.Equal (Mathf.Infinity, FirstJoint ("h0", 0).breakForce);
 		Assert.Equal (Mathf.Infinity, FirstJoint ("h2", 0).breakForce);
 		Assert.IsType<FixedJoint> (FirstJoint ("h0", 1));
+		HingeJoint vertical = (HingeJoint)FirstJoint ("v0", 0);
+		Assert.True (vertical.useLimits);
+		Assert.Equal (-30f, vertical.limits.min);
 		Assert.Equal (4 * 4 + 2 * 4 * 2, Count (Bridge.transform, "Knot(Clone)"));
 		Assert.Equal (10, Count (Bridge.transform, "KnotFlat(Clone)"));
 		Assert.Empty (Bridge.GetComponents<BoxCollider> ());

@@ -84,6 +84,17 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void TheMenuScenesSoundsHandlerMetAgainLeavesTheFirstPlaying ()
+	{
+		Run ("wait 3");
+		SoundsHandler first = SoundsHandler.Instance;
+		new GameObject ("SoundsHandler").AddComponent<SoundsHandler> ();
+		Run ("wait 0.1");
+		Assert.Same (first, SoundsHandler.Instance);
+		Assert.Single (Object.FindObjectsOfType<SoundsHandler> ());
+	}
+
+	[Fact]
 	public void LevelPageShowsLocksAndOpensUnlockedLevels ()
 	{
 		StaticVariables.iUnlockedLevels = 3;
