@@ -75,10 +75,9 @@ public static class Scenes
 			sdk.AddComponent<SocialButtonEvents> ();
 			Object.DontDestroyOnLoad (sdk);
 		}
-		if (!SoundsHandler.Instance) {
-			SoundsHandler sounds = Fill (Obj ("SoundsHandler").AddComponent<SoundsHandler> ());
-			sounds._BGSounds = Enum.GetNames (typeof (eBGSoundSource)).Select (n => new AudioClip { name = n }).ToArray ();
-		}
+		// The scene holds its SoundsHandler on every load; the game's own Awake removes a later copy.
+		SoundsHandler sounds = Fill (Obj ("SoundsHandler").AddComponent<SoundsHandler> ());
+		sounds._BGSounds = Enum.GetNames (typeof (eBGSoundSource)).Select (n => new AudioClip { name = n }).ToArray ();
 
 		MenuHandler menu = Obj ("Canvas").AddComponent<MenuHandler> ();
 		Transform canvas = menu.transform;

@@ -88,8 +88,8 @@ public class MenuTests : GameTest
 	{
 		Run ("wait 3");
 		SoundsHandler first = SoundsHandler.Instance;
-		new GameObject ("SoundsHandler").AddComponent<SoundsHandler> ();
-		Run ("wait 0.1");
+		Run ("click Play/wait 2/level 1/wait 2/click Play/wait 3/click Ok/click Pause/click Home/wait 3");
+		Assert.Equal ("MenuScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
 		Assert.Same (first, SoundsHandler.Instance);
 		Assert.Single (Object.FindObjectsOfType<SoundsHandler> ());
 	}
