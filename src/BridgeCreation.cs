@@ -124,7 +124,7 @@ public class BridgeCreation : MonoBehaviour {
             DestroyImmediate(transform.GetChild(0).gameObject);
         }
 
-        GameObject[][] U = new GameObject[4][];
+        GameObject[][] lines = new GameObject[4][];
         for (int i = 0; i < 4; i++)
         {
             ropeTracker = i;
@@ -148,7 +148,7 @@ public class BridgeCreation : MonoBehaviour {
             {
                 CreateOneHoleRope(go, false);
             }
-            U[i] = StoreChildrenInArray(go);
+            lines[i] = StoreChildrenInArray(go);
         }
 
         //Moving It Sideways
@@ -165,18 +165,18 @@ public class BridgeCreation : MonoBehaviour {
         transform.GetChild(3).position += Vector3.up * DistancePerPart;
 
         //Refining
-        U[0][0].transform.GetChild(0).GetChild(0).GetComponent<HingeJoint>().breakForce = Mathf.Infinity;
-        U[2][0].transform.GetChild(0).GetChild(0).GetComponent<HingeJoint>().breakForce = Mathf.Infinity;
+        lines[0][0].transform.GetChild(0).GetChild(0).GetComponent<HingeJoint>().breakForce = Mathf.Infinity;
+        lines[2][0].transform.GetChild(0).GetChild(0).GetComponent<HingeJoint>().breakForce = Mathf.Infinity;
 
         // Create Vertical Ropes
         for (int z = 0; z < 2; z++)
         {
             // z 0 ties h1 down to h0, and z 1 ties h3 down to h2.
-            CreateVerticalRope(U[1 + 2 * z], U[0 + 2 * z], z);
+            CreateVerticalRope(lines[1 + 2 * z], lines[0 + 2 * z], z);
         }
 
         //Create Board
-        CreateNewBoard(U[0], U[2]);
+        CreateNewBoard(lines[0], lines[2]);
 
         //Create Diagonal Ropes
         GameObject holder = new GameObject();
@@ -185,7 +185,7 @@ public class BridgeCreation : MonoBehaviour {
         holder.transform.localPosition = Vector3.zero;
         for (int i = 0; i < 2; i++)
         {
-            GameObject TempHolder = GetChild(U[0 + i * 2][0], 2);
+            GameObject TempHolder = GetChild(lines[0 + i * 2][0], 2);
 
             GameObject log = CreateLog(TempHolder.transform.TransformPoint(new Vector3(0, 0, 0)), SecondRigidbody);
             CreateDiagonalRope(log, SecondRigidbody);
@@ -194,7 +194,7 @@ public class BridgeCreation : MonoBehaviour {
             // Half leaves out the log at the first body.
             if (!Half)
             {
-                TempHolder = GetChild(U[0 + i * 2][NumberOfRopes - 1], 8);
+                TempHolder = GetChild(lines[0 + i * 2][NumberOfRopes - 1], 8);
                 log = CreateLog(TempHolder.transform.TransformPoint(new Vector3(-2, 0, 0)), FirstRigidbody);
                 CreateDiagonalRope(log, FirstRigidbody);
                 log.transform.parent = holder.transform;
@@ -205,30 +205,30 @@ public class BridgeCreation : MonoBehaviour {
 
         // Children 1, 3, 4, 5 and 6 are h1, h3, v0, v1 and b, by creation order. Changing the
         // order of creation above changes which parts get this layer.
-        var X = transform.GetChild(1).GetComponentsInChildren<Transform>();
-        foreach (var W in X)
+        var children = transform.GetChild(1).GetComponentsInChildren<Transform>();
+        foreach (var child in children)
         {
-            W.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
+            child.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
         }
-        X = transform.GetChild(3).GetComponentsInChildren<Transform>();
-        foreach (var W in X)
+        children = transform.GetChild(3).GetComponentsInChildren<Transform>();
+        foreach (var child in children)
         {
-            W.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
+            child.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
         }
-        X = transform.GetChild(4).GetComponentsInChildren<Transform>();
-        foreach (var W in X)
+        children = transform.GetChild(4).GetComponentsInChildren<Transform>();
+        foreach (var child in children)
         {
-            W.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
+            child.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
         }
-        X = transform.GetChild(5).GetComponentsInChildren<Transform>();
-        foreach (var W in X)
+        children = transform.GetChild(5).GetComponentsInChildren<Transform>();
+        foreach (var child in children)
         {
-            W.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
+            child.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
         }
-        X = transform.GetChild(6).GetComponentsInChildren<Transform>();
-        foreach (var W in X)
+        children = transform.GetChild(6).GetComponentsInChildren<Transform>();
+        foreach (var child in children)
         {
-            W.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
+            child.gameObject.layer = LayerMask.NameToLayer("Bridge_Extention");
         }
     }
     public void CreateOneHoleRope(GameObject Parent, bool lower)
