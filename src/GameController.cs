@@ -8,7 +8,7 @@ public class GameController : MonoBehaviour {
     public GameObject obj_CoinParticle;
     public GameObject [] _cars;
 
-    private CharacterJoint[] _joinstInGame;
+    private CharacterJoint[] _jointsInGame;
     private GameObject _EnabledCar;
     private RCC_Camera _scrCamera;
     private int wayPointCount;
@@ -47,7 +47,7 @@ public class GameController : MonoBehaviour {
         _scrCamera = FindObjectOfType<RCC_Camera>();
         // The camera follows the child holding CameraRotationScripts rather than the car root.
         _scrCamera.playerCar = _EnabledCar.GetComponentInChildren<CameraRotationScripts>().transform;
-        _joinstInGame = _EnabledCar.GetComponentsInChildren<CharacterJoint>();
+        _jointsInGame = _EnabledCar.GetComponentsInChildren<CharacterJoint>();
     }
 
     void Start()
@@ -60,7 +60,7 @@ public class GameController : MonoBehaviour {
 
     void SetJointAfterDelay()
     {
-        foreach (CharacterJoint _joint in _joinstInGame)
+        foreach (CharacterJoint _joint in _jointsInGame)
         {
             _joint.breakForce = 100000;
         }

@@ -555,10 +555,10 @@ public class MenuHandler : MonoBehaviour {
 		// The LSLevelDetails objects are refreshed only while level select is the current state,
 		// the only time their page is up.
 		if (StaticVariables.mGameState == eGAMESTATE.LevelSelection)
-			CheckForLevelVisibiliy ();
+			CheckForLevelVisibility ();
 	}
 
-	private void CheckForLevelVisibiliy ()
+	private void CheckForLevelVisibility ()
 	{
 		// FindObjectsOfType returns only active objects, so nothing is found while the level page
 		// is hidden.
