@@ -440,7 +440,7 @@ public class BridgeCreation : MonoBehaviour {
         {
             // Example with the default curve and 4 ropes: index 1 evaluates at 0.5 and gives 3750
             // of 7500, while the last rope evaluates at 1 and gives 7500.
-            BreakForceMultiple *= BreakForceDistribution.Evaluate(((float)index + 1) / ((float)NumberOfRopes));
+            BreakForceMultiple *= BreakForceDistribution.Evaluate(((float)index + 1) / NumberOfRopes);
         }
         ApplySettingsToHingeJoint(Bones[0].GetComponent<HingeJoint>(), Vector3.zero, null, false, AngleLimit, true, 1e+13f, true, BreakForceMultiple);
 

@@ -139,7 +139,7 @@ public class CarController : MonoBehaviour {
         }
         else if (_col.CompareTag("Coin"))
         {
-            GameObject _coinEffect = Instantiate(GameController.Instance.obj_CoinParticle, _col.gameObject.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(GameController.Instance.obj_CoinParticle, _col.gameObject.transform.position, Quaternion.identity);
             UIHandler.Instance.UpdateReward();
             // The coin is hidden and its collider disabled so a second car cannot collect it
             // again.

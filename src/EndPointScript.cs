@@ -14,7 +14,7 @@ public class EndPointScript : MonoBehaviour {
     {
         foreach (Transform t in blastobj)
         {
-            GameObject blast = Instantiate(_FireWorksPrefab, t.transform.position, t.transform.rotation) as GameObject;
+            GameObject blast = Instantiate(_FireWorksPrefab, t.transform.position, t.transform.rotation);
             Destroy(blast, 2f);
             yield return new WaitForSeconds(0.1f);
         }

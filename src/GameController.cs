@@ -42,7 +42,7 @@ public class GameController : MonoBehaviour {
     {
         // iSelectedCar is 1-based, so car 1 maps to _cars[0]; a value above the array length
         // throws.
-        _EnabledCar = Instantiate(_cars[StaticVariables.iSelectedCar-1], _posObj.position, _posObj.rotation) as GameObject;
+        _EnabledCar = Instantiate(_cars[StaticVariables.iSelectedCar-1], _posObj.position, _posObj.rotation);
         _EnabledCar.SetActive(true);
         _scrCamera = FindObjectOfType<RCC_Camera>();
         // The camera follows the child holding CameraRotationScripts rather than the car root.
