@@ -375,7 +375,7 @@ public class BridgeCreation : MonoBehaviour {
         Bones[0].GetComponent<Rigidbody>().isKinematic = true;
 
 
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < Bones.Length; i++)
         {
             if (Bones[i].GetComponent<JointBreak>())
                 DestroyImmediate(Bones[i].GetComponent<JointBreak>());
@@ -394,7 +394,7 @@ public class BridgeCreation : MonoBehaviour {
 
         // Hinges keep any break force set in CreateNewRope, but no JointBreak reacts when a
         // diagonal rope breaks.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < Bones.Length; i++)
         {
             if (Bones[i].GetComponent<JointBreak>())
                 DestroyImmediate(Bones[i].GetComponent<JointBreak>());
@@ -414,7 +414,7 @@ public class BridgeCreation : MonoBehaviour {
         Bones[0] = go.transform.FindChild("Armature").GetChild(0).gameObject;
 
         // Child bones inherit this scale, so the seven bones together span one part length.
-        Bones[0].transform.localScale = Vector3.one * (DistancePerPart / 7);
+        Bones[0].transform.localScale = Vector3.one * (DistancePerPart / Bones.Length);
 
         for (int i = 1; i < Bones.Length; i++)
         {
